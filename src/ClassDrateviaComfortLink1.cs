@@ -397,12 +397,13 @@ namespace CmfrtLnk
             return part.Substring(indLf);
         }
         /// <summary>
-        /// Looks for the first "--uuid:" boundary line after a "\r\n--\r\n" marker and returns it
+        /// Looks for the first "--uuid:" boundary line after a NewLine + "--" + NewLine marker
+        /// (Environment.NewLine, as the runtime writes it into the message) and returns it
         /// without the line break, e.g. "--uuid:abc". An empty string means none was found.
         /// </summary>
         private string GetUuid(string message)
         {
-            int indVerZ = message.IndexOf("\r\n--\r\n");
+            int indVerZ = message.IndexOf(Environment.NewLine + "--" + Environment.NewLine);
             if (indVerZ < 0)
             {
                 return string.Empty;
