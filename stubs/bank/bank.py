@@ -9,6 +9,7 @@ yyyyMMdd. What was fetched is kept in DIR/fetched.txt. Authentication answers pl
 a session cookie; ComfortLink answers every call as multipart/related MTOM.
 """
 import argparse
+import base64
 import os
 import uuid
 import xml.etree.ElementTree as ET
@@ -44,6 +45,27 @@ def fault(message, code="soap:Server", err_code=1, severity="ERROR"):
               '</ns2:ServiceException>' % (SERVICE_NS, err_code, escape(message), severity))
     return '<soap:Fault><faultcode>%s</faultcode><faultstring>%s</faultstring><detail>%s</detail></soap:Fault>' % (
         code, escape(message), detail)
+
+
+DTA_TYPES = {"826", "827", "830", "832", "836", "837", "890"}
+
+
+def dta_valid(data):
+    """A plain check of a DTA file: 128-character segments (line breaks aside), each record's
+    segments numbered 01, 02, ..., each record of a known transaction type, the last one 890."""
+    text = data.decode("latin-1").replace("\r", "").replace("\n", "")
+    segments = [text[i:i + 128] for i in range(0, len(text), 128)]
+    if not segments or len(segments[-1]) != 128:
+        return False
+    types, expected = [], 1
+    for segment in segments:
+        if segment[:2] == "01":
+            types.append(segment[48:51])
+            expected = 1
+        if segment[:2] != "%02d" % expected or types[-1] not in DTA_TYPES:
+            return False
+        expected += 1
+    return types[-1] == "890" and types.count("890") == 1
 
 
 class Bank:
@@ -105,6 +127,10 @@ class Handler(BaseHTTPRequestHandler):
                 return self.mtom(200, response(operation, items))
             include = '<fileData><xop:Include xmlns:xop="http://www.w3.org/2004/08/xop/include" href="cid:file"/></fileData>'
             return self.mtom(200, response(operation, include), content)
+        if operation == "uploadDtaFile":
+            data = base64.b64decode(child_text(call, "dtaData"))
+            result = "SUCCESS" if dta_valid(data) else "ERROR_FILE"
+            return self.mtom(200, response(operation, "<resultType>%s</resultType>" % result))
         return self.mtom(500, fault("Unknown operation %s." % operation, "soap:Client"))
 
     def authenticate(self, call, namespace):
