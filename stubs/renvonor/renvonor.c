@@ -6,6 +6,7 @@
  * SaveJobResult appends its 11 arguments as one tab-separated line to the file named by
  * RENVONOR_RESULTS (CR, LF, tab and backslash in them written as \r, \n, \t and \\).
  */
+#include <limits.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -14,21 +15,21 @@
 
 static int nextJob = 0;
 
-/* Reads line number `index` of the queue file into line; returns 0 when there is none. */
+/* Reads the queue file up to its line number `index` (from 0, empty lines skipped) into line;
+   returns how many lines it read: index + 1 when that line is there, else all the file holds. */
 static int ReadQueueLine(int index, char *line, int size)
 {
     const char *path = getenv("RENVONOR_JOBS");
     FILE *f = path ? fopen(path, "r") : NULL;
-    int n = 0, found = 0;
+    int n = 0;
     if (f == NULL) return 0;
-    while (fgets(line, size, f) != NULL)
+    while (n <= index && fgets(line, size, f) != NULL)
     {
         line[strcspn(line, "\r\n")] = '\0';
-        if (line[0] == '\0') continue;
-        if (n++ == index) { found = 1; break; }
+        if (line[0] != '\0') n++;
     }
     fclose(f);
-    return found;
+    return n;
 }
 
 static void CopyField(char *buffer, int length, const char *value)
@@ -41,9 +42,7 @@ static void CopyField(char *buffer, int length, const char *value)
 int GetJobNumber(void)
 {
     char line[16384];
-    int count = 0;
-    while (ReadQueueLine(count, line, sizeof line)) count++;
-    return count;
+    return ReadQueueLine(INT_MAX, line, sizeof line);
 }
 
 int GetLLBJobState(void)
@@ -64,7 +63,7 @@ int GetLLBJob(char *uriAuth, int uriAuthLen, char *uriComfLink, int uriComfLinkL
     char *field[FIELDS];
     char *p = line;
     int i, j = 0;
-    if (!ReadQueueLine(nextJob, line, sizeof line)) return 0;
+    if (ReadQueueLine(nextJob, line, sizeof line) <= nextJob) return 0;
     nextJob++;
     for (i = 0; i < FIELDS; i++)
     {
