@@ -350,13 +350,13 @@ namespace CmfrtLnk
         }
         /// <summary>
         /// With only a chain error, the one server certificate matching this subject, thumbprint
-        /// and serial is accepted; every other certificate needs a clean validation. IndexOf &gt; 0
-        /// means the CN may not start the subject string.
+        /// and serial is accepted; every other certificate needs a clean validation. The CN may
+        /// stand anywhere in the subject string, at its start too.
         /// </summary>
         private static bool ValidateRemoteCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors policyErrors)
         {
             if ((policyErrors == SslPolicyErrors.RemoteCertificateChainErrors) &&
-                (certificate.Subject.IndexOf("CN=ebanking3.bank.example") > 0) &&
+                (certificate.Subject.IndexOf("CN=ebanking3.bank.example") >= 0) &&
                 (((X509Certificate2)certificate).Thumbprint == "3C42042686743699C9346DD2E22F11E4037B3391") &&
                 (((X509Certificate2)certificate).SerialNumber == "44A70987092DCA0F")
             )

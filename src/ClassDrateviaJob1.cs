@@ -98,9 +98,8 @@ namespace CmfrtLnk
                     if (s.IndexOf("LANGUAGE=") == 0)
                     {
                         // Only the first letter after "LANGUAGE=" is checked: anything starting
-                        // with 'e' gives English, all else German. A line that is exactly
-                        // "LANGUAGE=" throws IndexOutOfRangeException here.
-                        if (s[9] == 'e')
+                        // with 'e' gives English, all else German, an empty value too.
+                        if (s.Length > 9 && s[9] == 'e')
                         {
                             userLanguage = ClassDrateviaComfortLink1.UserLanguage.en;
                         }
@@ -221,9 +220,14 @@ namespace CmfrtLnk
             catch (Exception ex)
             {
                 // Any exception, from login, transfer or saving, becomes a failed job result; the
-                // result is still reported below.
+                // result is still reported below. The last job still logs out.
                 jobRc = 9; jobRcText = ex.Message + "\r\n\r\n" + ex.ToString();
                 WriteLog( "Error. Exception: " + jobRcText);
+                if (isLastJob && drateviaWsClient != null)
+                {
+                    drateviaWsClient.Logout();
+                    drateviaWsClient = null;
+                }
             }
             SaveJobResult();
             WriteLog("End CmfrtLnk: Job result saved.\r\n------------\r\n\r\n");
@@ -282,8 +286,14 @@ namespace CmfrtLnk
         {
             // Appends to the job's target file, not overwrites, in code page 1252.
             System.IO.StreamWriter file = new System.IO.StreamWriter(fileName, true, Encoding.GetEncoding(1252));
-            file.Write(data);
-            file.Close(); file.Dispose();
+            try
+            {
+                file.Write(data);
+            }
+            finally
+            {
+                file.Close(); file.Dispose();
+            }
             return fileName;
         }
         internal string GetJobLogPath()

@@ -71,7 +71,7 @@ namespace CmfrtLnk
                                 if (listItemMemberNode.InnerText.Length > 0)
                                 {
                                     // Only INFO and WARNING are recognised by their first letter;
-                                    // any other severity leaves the ERROR default.
+                                    // any other severity is an ERROR, also after an earlier item.
                                     switch (listItemMemberNode.InnerText[0])
                                     {
                                         case 'I':
@@ -79,6 +79,9 @@ namespace CmfrtLnk
                                             break;
                                         case 'W':
                                             res.severity = DownlaodSeverityType.WARNING;
+                                            break;
+                                        default:
+                                            res.severity = DownlaodSeverityType.ERROR;
                                             break;
                                     }
                                 }

@@ -90,6 +90,7 @@ namespace CmfrtLnk.Tests
         [InlineData("<return><items><property>noResults</property><severity>INFO</severity></items></return>", "INFO", "noResults")]
         [InlineData("<return><items><property>a</property><severity>INFO</severity></items><items><property>b</property><severity>WARNING</severity></items></return>", "WARNING", "b")]
         [InlineData("<return><items><property>c</property><severity>FATAL</severity></items></return>", "ERROR", "c")]
+        [InlineData("<return><items><property>a</property><severity>INFO</severity></items><items><property>noResults</property><severity>ERROR</severity></items></return>", "ERROR", "noResults")]
         public void SoapDownloadResult(string body, string severity, string property)
         {
             soapDownloadResponse result = new ClassDrateviaSoapResponse("<Envelope><Body>" + body + "</Body></Envelope>").GetSoapDownloadResult();
