@@ -40,9 +40,9 @@ def response(operation, content, namespace=SERVICE_NS):
     return '<ns2:%sResponse xmlns:ns2="%s"><return>%s</return></ns2:%sResponse>' % (operation, namespace, content, operation)
 
 
-def fault(message, code="soap:Server", err_code=1, severity="ERROR"):
-    detail = ('<ns2:ServiceException xmlns:ns2="%s"><errCode>%d</errCode><message>%s</message><severity>%s</severity>'
-              '</ns2:ServiceException>' % (SERVICE_NS, err_code, escape(message), severity))
+def fault(message, code="soap:Server", err_code=1):
+    detail = ('<ns2:ServiceException xmlns:ns2="%s"><errCode>%d</errCode><message>%s</message><severity>ERROR</severity>'
+              '</ns2:ServiceException>' % (SERVICE_NS, err_code, escape(message)))
     return '<soap:Fault><faultcode>%s</faultcode><faultstring>%s</faultstring><detail>%s</detail></soap:Fault>' % (
         code, escape(message), detail)
 

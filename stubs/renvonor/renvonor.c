@@ -95,7 +95,7 @@ int GetLLBJob(char *uriAuth, int uriAuthLen, char *uriComfLink, int uriComfLinkL
     return 1;
 }
 
-static void WriteField(FILE *f, const char *value, int last)
+static void WriteField(FILE *f, const char *value)
 {
     for (; value != NULL && *value != '\0'; value++)
     {
@@ -108,7 +108,7 @@ static void WriteField(FILE *f, const char *value, int last)
             default: fputc(*value, f);
         }
     }
-    fputc(last ? '\n' : '\t', f);
+    fputc('\t', f);
 }
 
 int SaveJobResult(const char *jobId, int jobRc, const char *jobStart, const char *jobEnd,
@@ -118,16 +118,16 @@ int SaveJobResult(const char *jobId, int jobRc, const char *jobStart, const char
     const char *path = getenv("RENVONOR_RESULTS");
     FILE *f = path ? fopen(path, "a") : NULL;
     if (f == NULL) return 0;
-    WriteField(f, jobId, 0);
+    WriteField(f, jobId);
     fprintf(f, "%d\t", jobRc);
-    WriteField(f, jobStart, 0);
-    WriteField(f, jobEnd, 0);
-    WriteField(f, filenameDtaProtocol, 0);
-    WriteField(f, jobRcText, 0);
-    WriteField(f, transferFilename, 0);
-    WriteField(f, zvdfLog, 0);
-    WriteField(f, fileList, 0);
-    WriteField(f, modul, 0);
+    WriteField(f, jobStart);
+    WriteField(f, jobEnd);
+    WriteField(f, filenameDtaProtocol);
+    WriteField(f, jobRcText);
+    WriteField(f, transferFilename);
+    WriteField(f, zvdfLog);
+    WriteField(f, fileList);
+    WriteField(f, modul);
     fprintf(f, "%d\n", bc);
     fclose(f);
     return 1;
