@@ -165,11 +165,9 @@ namespace CmfrtLnk
                 // which ends up in the outer catch as a download failure.
                 int messageNr = GetMessageParts(invOpEx, out messageParts);
 
-                string httpResponseSoapString = string.Empty;
-
                 // Part 1 is the SOAP envelope with the result status; part 2, when present, is the
                 // file itself.
-                httpResponseSoapString = GetPartAttachment(messageParts[1]);
+                string httpResponseSoapString = GetPartAttachment(messageParts[1]);
 
                 ClassDrateviaSoapResponse soapResponse = new ClassDrateviaSoapResponse(httpResponseSoapString);
                 soapDownloadResponse soapResult = soapResponse.GetSoapDownloadResult();
@@ -184,8 +182,7 @@ namespace CmfrtLnk
                     {
                         // MT940 data gets a leading line break, which keeps it on a fresh line
                         // when SaveAsciiFile appends it to an existing file.
-                        string head = "\r\n";
-                        data = head + GetPartAttachment(messageParts[2]);
+                        data = "\r\n" + GetPartAttachment(messageParts[2]);
                     }
                     else
                     {
@@ -331,9 +328,7 @@ namespace CmfrtLnk
         {
             if (File.Exists(fileName) == false)
             {
-                string msg = string.Format("Cannot find '{0}'.", fileName);
-                Exception e = new Exception(msg);
-                throw e;
+                throw new Exception(string.Format("Cannot find '{0}'.", fileName));
             }
             try
             {
@@ -343,9 +338,7 @@ namespace CmfrtLnk
             }
             catch (FileNotFoundException fileNotFoundEx)
             {
-                string msg = string.Format("{0} ({1})", fileNotFoundEx.Message, fileNotFoundEx.FileName);
-                Exception ex = new Exception(msg, fileNotFoundEx);
-                throw ex;
+                throw new Exception(string.Format("{0} ({1})", fileNotFoundEx.Message, fileNotFoundEx.FileName), fileNotFoundEx);
             }
         }
         /// <summary>
