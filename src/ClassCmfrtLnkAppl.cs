@@ -65,26 +65,25 @@ namespace CmfrtLnk
         {
             const int LINE_LENGTH = 512;
             const int PATH_LENGTH = 512;
-            const int TAG_LENGTH = 32;
-            const int OSUSER_LENGTH = 9;
-            const int BANKTYPE_NAME_LENGTH = 9;
+            const int PASSWORD_LENGTH = 32;
+            const int DATE_LENGTH = 9;
             const int MODEM_INI_LENGTH = 4096;
-            const int DTA_PROT_FN_LENGTH = 32;
+            const int JOB_ID_LENGTH = 32;
             StringBuilder sbUriAuth = new StringBuilder(LINE_LENGTH);
             StringBuilder sbUriComLink = new StringBuilder(LINE_LENGTH);
             StringBuilder sbSoftCert = new StringBuilder(PATH_LENGTH);
-            StringBuilder sbSoftCertPwd = new StringBuilder(TAG_LENGTH);
-            StringBuilder sbVertragPwd = new StringBuilder(TAG_LENGTH);
+            StringBuilder sbSoftCertPwd = new StringBuilder(PASSWORD_LENGTH);
+            StringBuilder sbVertragPwd = new StringBuilder(PASSWORD_LENGTH);
             int job = -1;
             Int16 not_fetched = -1;
-            StringBuilder datumAb = new StringBuilder(OSUSER_LENGTH);
-            StringBuilder datumBis = new StringBuilder(OSUSER_LENGTH);
+            StringBuilder datumAb = new StringBuilder(DATE_LENGTH);
+            StringBuilder datumBis = new StringBuilder(DATE_LENGTH);
             StringBuilder fileName = new StringBuilder(LINE_LENGTH);
             int adviceType = -1;
             StringBuilder modemIni = new StringBuilder(MODEM_INI_LENGTH);
-            StringBuilder jobId = new StringBuilder(DTA_PROT_FN_LENGTH);
+            StringBuilder jobId = new StringBuilder(JOB_ID_LENGTH);
             int bankId = 0;
-            StringBuilder bankKZ = new StringBuilder(LINE_LENGTH);
+            StringBuilder logPath = new StringBuilder(LINE_LENGTH);
 
             // wait to create the arrays
             while (ClassNativeMethods.GetLLBJobState() != 1)
@@ -94,17 +93,17 @@ namespace CmfrtLnk
 
             ClassNativeMethods.GetLLBJob(sbUriAuth, LINE_LENGTH, sbUriComLink, LINE_LENGTH,
                 sbSoftCert, PATH_LENGTH,
-                sbSoftCertPwd, TAG_LENGTH, sbVertragPwd, TAG_LENGTH,
-                ref job, ref not_fetched, datumAb, OSUSER_LENGTH, datumBis, BANKTYPE_NAME_LENGTH,
+                sbSoftCertPwd, PASSWORD_LENGTH, sbVertragPwd, PASSWORD_LENGTH,
+                ref job, ref not_fetched, datumAb, DATE_LENGTH, datumBis, DATE_LENGTH,
                 fileName, PATH_LENGTH, ref adviceType, modemIni, MODEM_INI_LENGTH,
-                jobId, DTA_PROT_FN_LENGTH,
-                ref bankId, bankKZ, LINE_LENGTH);
+                jobId, JOB_ID_LENGTH,
+                ref bankId, logPath, LINE_LENGTH);
 
             return new ClassDrateviaJob1(sbUriAuth.ToString(), sbUriComLink.ToString(),
                 sbSoftCert.ToString(), sbSoftCertPwd.ToString(), sbVertragPwd.ToString(),
-                job, not_fetched == -256 ? false : true, GetDateFromValnerelDateString(datumAb.ToString()), GetDateFromValnerelDateString(datumBis.ToString()),
+                job, not_fetched != -256, GetDateFromValnerelDateString(datumAb.ToString()), GetDateFromValnerelDateString(datumBis.ToString()),
                 fileName.ToString(), adviceType, modemIni.ToString(),
-                jobId.ToString(), bankId, bankKZ.ToString());
+                jobId.ToString(), bankId, logPath.ToString());
         }
         /// <summary>
         /// Expects "yyyyMMdd", e.g. "20240131" gives 31 January; shorter text throws
