@@ -174,7 +174,7 @@ namespace CmfrtLnk
                 // messageNr > 3 means the split produced at least four pieces, i.e. a file
                 // attachment followed the envelope; SUCCESS with only three pieces falls through
                 // to the error below.
-                if ((soapResult.severity == DownlaodSeverityType.SUCCESS)
+                if ((soapResult.severity == DownloadSeverityType.SUCCESS)
                     && messageNr > 3)
                 {
                     string data;
@@ -192,7 +192,7 @@ namespace CmfrtLnk
                 }
                 // INFO with property "noResults" is the only non-success outcome treated as a
                 // normal empty result.
-                if ((soapResult.severity == DownlaodSeverityType.INFO) &&
+                if ((soapResult.severity == DownloadSeverityType.INFO) &&
                     soapResult.property == "noResults")
                 {
                     return string.Empty;

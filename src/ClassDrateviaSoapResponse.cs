@@ -22,7 +22,7 @@ namespace CmfrtLnk
             res.key = "soap response invalid";
             res.property = string.Empty;
             res.secondIndex = -1;
-            res.severity = DownlaodSeverityType.ERROR;
+            res.severity = DownloadSeverityType.ERROR;
             XmlDocument doc = new XmlDocument();
 
             // Malformed XML throws XmlException; the callers wrap it as a failed transfer.
@@ -40,7 +40,7 @@ namespace CmfrtLnk
                     res.key = string.Empty;
                     res.property = string.Empty;
                     res.secondIndex = -1;
-                    res.severity = DownlaodSeverityType.SUCCESS;
+                    res.severity = DownloadSeverityType.SUCCESS;
                 }
                 return res;
             }
@@ -75,13 +75,13 @@ namespace CmfrtLnk
                                     switch (listItemMemberNode.InnerText[0])
                                     {
                                         case 'I':
-                                            res.severity = DownlaodSeverityType.INFO;
+                                            res.severity = DownloadSeverityType.INFO;
                                             break;
                                         case 'W':
-                                            res.severity = DownlaodSeverityType.WARNING;
+                                            res.severity = DownloadSeverityType.WARNING;
                                             break;
                                         default:
-                                            res.severity = DownlaodSeverityType.ERROR;
+                                            res.severity = DownloadSeverityType.ERROR;
                                             break;
                                     }
                                 }

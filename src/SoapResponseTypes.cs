@@ -28,7 +28,7 @@ namespace CmfrtLnk
     /// <summary>
     /// The numbering differs from UploadSeverityType: SUCCESS is 3 here and 2 there.
     /// </summary>
-    internal enum DownlaodSeverityType
+    internal enum DownloadSeverityType
     {
         WARNING = 0,
         ERROR = 1,
@@ -42,7 +42,7 @@ namespace CmfrtLnk
         public string key;
         public string property;
         public int secondIndex;
-        public DownlaodSeverityType severity;
+        public DownloadSeverityType severity;
     }
 
 }
