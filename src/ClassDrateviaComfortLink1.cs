@@ -245,7 +245,7 @@ namespace CmfrtLnk
                 }
                 // 5242880 bytes = 5 × 1024 × 1024, so files up to exactly 5 MiB pass. The limit
                 // also keeps the Convert.ToInt32 below within range.
-                if (fi.Length > 5242880)// Dtei kleiner als 5 MB
+                if (fi.Length > 5242880)// Datei kleiner als 5 MB
                 {
                     throw new Exception(string.Format("File is too large (> 5MB). '{0}'.", dtaFilename));
                 }

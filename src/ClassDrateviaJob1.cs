@@ -262,11 +262,11 @@ namespace CmfrtLnk
         }
         private string SaveXmlFileAsDtaPtk(string data)
         {
-            FileInfo fie = new FileInfo(fileName);
-            string dir = fie.DirectoryName;
+            FileInfo fi = new FileInfo(fileName);
+            string dir = fi.DirectoryName;
             // Name pattern in the upload file's folder: for "pay.dta" the first try is
             // "ALV.pay.dta.000.xml", then 001 and so on.
-            string f = Path.Combine(dir, string.Format("ALV.{0}", fie.Name) + ".{0}.xml");
+            string f = Path.Combine(dir, string.Format("ALV.{0}", fi.Name) + ".{0}.xml");
             int fileNr = 0;
             string filename = string.Empty;
             do
