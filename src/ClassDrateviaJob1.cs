@@ -82,7 +82,7 @@ namespace CmfrtLnk
                     daten = string.Format("\r\n\tFrom: {0}\r\n\tTo: {1}", datumAb, datumBis);
                 }
                 string logInitJobText = "Job: {0}\r\n\t>Job Id: {1}\r\n\t>Filename: {2}\r\n"
-                    + "\t>Cert: {3}\r\n\t>Uri: {4}\r\n\t>Uri: {5}\r\n\t>Not fetched: {6}" + "{7}";
+                    + "\t>Cert: {3}\r\n\t>Uri: {4}\r\n\t>Uri: {5}\r\n\t>Not fetched: {6}{7}";
                 WriteLog(string.Format(logInitJobText,
                     job, jobId, fileName, softCert, uriAuth, uriComfLink, not_fetched ? "true" : "false", daten));
                 #endregion init
